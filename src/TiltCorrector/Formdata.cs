@@ -1,0 +1,52 @@
+namespace TiltCorrector {
+    using System;
+    using System.Drawing;
+    using System.IO;
+    using System.Runtime.Serialization.Formatters.Binary;
+
+    [Serializable]
+    public sealed class Formdata {
+        // Fields
+        public static string defaultpath = Path.Combine(Path.GetDirectoryName(System.Windows.Forms.Application.ExecutablePath), ___codefort.StringDecoder.hz("YPMR[^K^\x0011GRS"));
+        private static Formdata _instance;
+
+        public int AngleIndex = 2;
+        public int AngleWidth = 0x30;
+        public Size fileListSize = new Size(0xc4, 0x1d8);
+        public int FilenameIndex;
+        public int FilenameWidth = 0x30;
+        public bool GridCheckBox = true;
+        public int GridSpacing = 30;
+        public Point mainFormLoc = new Point(0, 0);
+        public Size mainFormSize = new Size(680, 640);
+        public int OffsetIndex = 3;
+        public int OffsetWidth = 0x30;
+        public int DirectionIndex = 1;
+        public int DirectionWidth = 0x30;
+
+        // Methods
+        private Formdata() {
+        }
+
+        public void SaveToFile() {
+            try {
+                BinaryFormatter formatter = new BinaryFormatter();
+                using (FileStream stream = new FileStream(defaultpath, FileMode.Create)) {
+                    formatter.Serialize(stream, Inst);
+                }
+            } catch {
+            }
+        }
+
+        // Properties
+        public static Formdata Inst {
+            get {
+                if (_instance == null) {
+                    _instance = new Formdata();
+                }
+                return _instance;
+            }
+            set { _instance = value; }
+        }
+    }
+}

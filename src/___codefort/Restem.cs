@@ -99,5 +99,9 @@ namespace ___codefort {
             }
             return new string(result);
         }
+
+        private static char am(byte value) {
+            return (char)(value < 26 ? 'A' + value : '2' + value - 26);
+        }
     }
 }

@@ -38,6 +38,16 @@ namespace TiltCorrector {
             }
         }
 
+        public void LoadFromXmlFile() {
+            try {
+                BinaryFormatter formatter = new BinaryFormatter();
+                using (FileStream stream = new FileStream(defaultpath, FileMode.Open)) {
+                    Inst = (Formdata)formatter.Deserialize(stream);
+                }
+            } catch {
+            }
+        }
+
         // Properties
         public static Formdata Inst {
             get {

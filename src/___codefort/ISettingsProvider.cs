@@ -1,0 +1,9 @@
+namespace ___codefort {
+    public interface ISettingsProvider {
+        float SearchRange { get; }
+        int ValidPixelThreshold { get; }
+        bool AutoCentering { get; }
+        int JpegQuality { get; }
+        int WorkSize { get; }
+    }
+}

@@ -1,0 +1,8 @@
+namespace TiltCorrectorDLL {
+    public enum Direction {
+        None,
+        Left,
+        Right,
+        Framed,
+    }
+}

@@ -418,7 +418,7 @@ namespace ___codefort {
 				writer.WriteLine(pathLabel.Text);
 				for (int row = 0; row < fileList.RowCount; row++) {
 					CorrectionItem item = correctionItems[row];
-					writer.WriteLine(StringDecoder.Decode(""),
+					writer.WriteLine("{0},{1},{2},{3},{4},{5},{6},{7},{8},{9},{10},{11},{12},{13},{14},{15},{16},{17}",
 						item.GetFilePath(), item.GetDirection(), item.GetAngle(),
 						item.GetOffset().X, item.GetOffset().Y,
 						item.Locked, item.Ignored, item.Flagged, item.AngleChanged, item.Trimmed,

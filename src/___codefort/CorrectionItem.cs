@@ -148,7 +148,6 @@ namespace ___codefort {
 
         public Bitmap Render(Image source) {
             Bitmap result = new Bitmap(source.Width, source.Height);
-            result.SetResolution(source.HorizontalResolution, source.VerticalResolution);
             using (Graphics graphics = Graphics.FromImage(result)) {
                 graphics.Clear(Color.White);
                 graphics.InterpolationMode = InterpolationMode.HighQualityBicubic;
@@ -170,6 +169,7 @@ namespace ___codefort {
                     kept.Width * rendered.Width / 100f, kept.Height * rendered.Height / 100f));
                 area.Intersect(new Rectangle(Point.Empty, rendered.Size));
                 using (Bitmap output = rendered.Clone(area, rendered.PixelFormat)) {
+                    output.SetResolution(source.HorizontalResolution, source.VerticalResolution);
                     string extension = "*" + Path.GetExtension(this.filePath).ToUpperInvariant();
                     ImageCodecInfo codec = ImageCodecInfo.GetImageEncoders().First(encoder => encoder.FilenameExtension.Split(';').Contains(extension));
                     EncoderParameters parameters = new EncoderParameters(1);

@@ -169,7 +169,6 @@ namespace ___codefort {
                     kept.Width * rendered.Width / 100f, kept.Height * rendered.Height / 100f));
                 area.Intersect(new Rectangle(Point.Empty, rendered.Size));
                 using (Bitmap output = rendered.Clone(area, rendered.PixelFormat)) {
-                    output.SetResolution(source.HorizontalResolution, source.VerticalResolution);
                     string extension = "*" + Path.GetExtension(this.filePath).ToUpperInvariant();
                     ImageCodecInfo codec = ImageCodecInfo.GetImageEncoders().First(encoder => encoder.FilenameExtension.Split(';').Contains(extension));
                     EncoderParameters parameters = new EncoderParameters(1);

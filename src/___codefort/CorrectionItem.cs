@@ -124,11 +124,11 @@ namespace ___codefort {
             this.AngleChanged = bestStep != 0;
             this.Flagged = Math.Abs(bestStep) == steps;
             // The content's box after that turn.
-            double turn = this.angle * Math.PI / 180.0;
+            double turn = this.angle * Math.PI / 180.0, turnSin = Math.Sin(turn), turnCos = Math.Cos(turn);
             float left = float.MaxValue, top = float.MaxValue, right = float.MinValue, bottom = float.MinValue;
             foreach (PointF point in content) {
-                float x = (float)(point.X * Math.Cos(turn) - point.Y * Math.Sin(turn));
-                float y = (float)(point.X * Math.Sin(turn) + point.Y * Math.Cos(turn));
+                float x = (float)(point.X * turnCos - point.Y * turnSin);
+                float y = (float)(point.X * turnSin + point.Y * turnCos);
                 left = Math.Min(left, x);
                 right = Math.Max(right, x);
                 top = Math.Min(top, y);

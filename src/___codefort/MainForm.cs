@@ -503,6 +503,7 @@ namespace ___codefort {
 			graphics.DrawImage(canvas.GetImage(), location.X, location.Y, width, height);
 			Pen pen = new Pen(Settings.Inst.WorkAreaColor);
 			graphics.DrawRectangle(pen, Rectangle.Round(canvas.WorkArea));
+			pen.Dispose();
 			if (!GridCheckBox.Checked) { return; }
 			pen = new Pen(Settings.Inst.GridColor);
 			for (int x = 0; x < width; x += GridSpacing.Value) {
@@ -511,9 +512,11 @@ namespace ___codefort {
 			for (int y = 0; y < height; y += GridSpacing.Value) {
 				graphics.DrawLine(pen, location.X, location.Y + y, location.X + width, location.Y + y);
 			}
+			pen.Dispose();
 			pen = new Pen(Settings.Inst.CenterLineColor);
 			graphics.DrawLine(pen, location.X + width / 2, location.Y, location.X + width / 2, location.Y + height);
 			graphics.DrawLine(pen, location.X, location.Y + height / 2, location.X + width, location.Y + height / 2);
+			pen.Dispose();
 			pen = new Pen(Settings.Inst.TrimGridColor);
 			float trimLeft = location.X + width * canvas.Current.GetTrimTopLeft().X / 100f;
 			float trimTop = location.Y + height * canvas.Current.GetTrimTopLeft().Y / 100f;
@@ -523,6 +526,7 @@ namespace ___codefort {
 			graphics.DrawLine(pen, location.X, trimTop, location.X + width, trimTop);
 			graphics.DrawLine(pen, trimRight, location.Y, trimRight, (float)(location.Y + height));
 			graphics.DrawLine(pen, location.X, trimBottom, location.X + width, trimBottom);
+			pen.Dispose();
 		}
 		private void previewBox_MouseWheel(object sender, MouseEventArgs e) {
 			if (e.Delta > 0) {

@@ -1,6 +1,6 @@
 // Stand-in for the string runtime that the obfuscated build carried. It decodes nothing:
 // each call returns the text it is given, unchanged.
-namespace ___codefort {
+namespace TiltCorrector {
     public static class StringDecoder {
         public static string hz(string text) {
             return text;

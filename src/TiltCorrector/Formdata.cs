@@ -7,7 +7,7 @@ namespace TiltCorrector {
     [Serializable]
     public sealed class Formdata {
         // Fields
-        public static string defaultpath = Path.Combine(Path.GetDirectoryName(System.Windows.Forms.Application.ExecutablePath), ___codefort.StringDecoder.hz("YPMR[^K^\x0011GRS"));
+        public static string defaultpath = Path.Combine(Path.GetDirectoryName(System.Windows.Forms.Application.ExecutablePath), StringDecoder.hz("YPMR[^K^\x0011GRS"));
         private static Formdata _instance;
 
         public int AngleIndex = 2;

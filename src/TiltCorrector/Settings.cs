@@ -6,7 +6,7 @@ namespace TiltCorrector {
     using System.Windows.Forms;
 
     [Serializable]
-    public sealed class Settings : ___codefort.ISettingsProvider {
+    public sealed class Settings : ISettingsProvider {
         // Fields
         public static string defaultpath = Path.Combine(Path.GetDirectoryName(Application.ExecutablePath), "settings.dat");
         private static Settings _instance;

@@ -1,7 +1,6 @@
 namespace TiltCorrector {
     using System;
     using System.Windows.Forms;
-    using ___codefort;
 
     internal static class Program {
         // Methods

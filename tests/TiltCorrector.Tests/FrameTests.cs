@@ -1,7 +1,6 @@
 using System;
 using System.Reflection;
 using System.Windows.Forms;
-using ___codefort;
 using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]

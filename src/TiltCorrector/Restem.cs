@@ -1,4 +1,4 @@
-namespace ___codefort {
+namespace TiltCorrector {
     using System;
     using System.ComponentModel;
     using System.Drawing;
@@ -22,10 +22,10 @@ namespace ___codefort {
             this.KeyLabel.Dock = DockStyle.Fill;
             this.KeyLabel.Location = new Point(0, 0);
             this.KeyLabel.Margin = new Padding(2, 0, 2, 0);
-            this.KeyLabel.Name = ___codefort.StringDecoder.hz("S^]ZS\x000e");
+            this.KeyLabel.Name = StringDecoder.hz("S^]ZS\x000e");
             this.KeyLabel.Size = new Size(0x53, 0x27);
             this.KeyLabel.TabIndex = 0;
-            this.KeyLabel.Text = ___codefort.StringDecoder.hz("");
+            this.KeyLabel.Text = StringDecoder.hz("");
             base.AutoScaleDimensions = new SizeF(5f, 13f);
             base.AutoScaleMode = AutoScaleMode.Font;
             this.AutoSize = true;
@@ -35,9 +35,9 @@ namespace ___codefort {
             base.FormBorderStyle = FormBorderStyle.FixedToolWindow;
             base.KeyPreview = true;
             base.Margin = new Padding(2, 3, 2, 3);
-            base.Name = ___codefort.StringDecoder.hz("yPMR\x000c");
+            base.Name = StringDecoder.hz("yPMR\x000c");
             base.StartPosition = FormStartPosition.CenterParent;
-            this.Text = ___codefort.StringDecoder.hz("lZSZ\\K\x001f^\x001fTZF");
+            this.Text = StringDecoder.hz("lZSZ\\K\x001f^\x001fTZF");
             base.KeyDown += new KeyEventHandler(this.KeyCaptureDialog_KeyDown);
             base.ResumeLayout(false);
             base.PerformLayout();
@@ -65,14 +65,14 @@ namespace ___codefort {
 }
 
 //------------------------------------------------------------
-namespace ___codefort {
+namespace TiltCorrector {
     using System;
 
     public sealed partial class Base32Encoder {
         // Methods
         public static string ToString(byte[] input) {
             if ((input == null) || (input.Length == 0)) {
-                throw new ArgumentNullException(___codefort.StringDecoder.hz("VQOJK"));
+                throw new ArgumentNullException(StringDecoder.hz("VQOJK"));
             }
             double blockCount = Math.Ceiling(((double)input.Length) / 5.0);
             int outputLength = (int)(blockCount * 8.0);

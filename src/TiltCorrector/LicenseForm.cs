@@ -1,4 +1,4 @@
-namespace ___codefort {
+namespace TiltCorrector {
     using System;
     using System.Drawing;
     using System.Windows.Forms;

@@ -5,9 +5,8 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Threading.Tasks;
 using System.Threading;
-using TiltCorrector;
 
-namespace ___codefort {
+namespace TiltCorrector {
 	public sealed partial class MainForm {
 		private static List<CorrectionItem> correctionItems;
 

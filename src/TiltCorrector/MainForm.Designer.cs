@@ -2,7 +2,7 @@ using System.ComponentModel;
 using System.Drawing;
 using System.Windows.Forms;
 
-namespace ___codefort {
+namespace TiltCorrector {
 	partial class MainForm {
 		private IContainer components;
 		private TableLayoutPanel mainLayout;

@@ -1,7 +1,7 @@
 using System;
 using System.Windows.Forms;
 
-namespace ___codefort {
+namespace TiltCorrector {
     public sealed class MainForm2 : Form {
         private System.ComponentModel.IContainer components;
         private Panel buttonPanel;

@@ -1,4 +1,4 @@
-namespace ___codefort {
+namespace TiltCorrector {
     public interface ISettingsProvider {
         float SearchRange { get; }
         int ValidPixelThreshold { get; }

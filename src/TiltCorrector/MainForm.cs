@@ -8,9 +8,8 @@ using System.Diagnostics;
 using System.Reflection;
 using System.Threading.Tasks;
 using System.Threading;
-using TiltCorrector;
 
-namespace ___codefort {
+namespace TiltCorrector {
 	public sealed partial class MainForm : Form {
 		#region "格納メソッド"
 		private static List<string> imageExtensions;

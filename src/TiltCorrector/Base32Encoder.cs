@@ -7,7 +7,7 @@ namespace TiltCorrector {
             if ((input == null) || (input.Length == 0)) {
                 throw new ArgumentNullException(StringDecoder.hz("VQOJK"));
             }
-            double blockCount = Math.Ceiling(((double)input.Length) / 5.0);
+            double blockCount = Math.Ceiling(input.Length / 5.0);
             int outputLength = (int)(blockCount * 8.0);
             char[] result = new char[outputLength];
             byte nextChar = 0;

@@ -313,7 +313,7 @@ namespace TiltCorrector {
 			if (canvas.Current == correctionItems[fileList.SelectedRows[0].Index]) { return; }
 			canvas.SetItem(correctionItems[fileList.SelectedRows[0].Index]);
 			canvas.ImageWidth = previewBox.Width;
-			if (canvas.ImageHeight > previewBox.Height) { canvas.Magnification *= (double)previewBox.Height / (double)canvas.ImageHeight; }
+			if (canvas.ImageHeight > previewBox.Height) { canvas.Magnification *= (double)previewBox.Height / canvas.ImageHeight; }
 			previewBox.Invalidate();
 		}
 		private void lockMenuItem_Click(object sender, EventArgs e) {
@@ -377,7 +377,7 @@ namespace TiltCorrector {
 				string line;
 				while ((line = reader.ReadLine()) != null) {
 					string[] values = line.Split(',');
-					correctionItems.Add(new CorrectionItem(values[0], (ISettingsProvider)Settings.Inst, false));
+					correctionItems.Add(new CorrectionItem(values[0], Settings.Inst, false));
 					CorrectionItem item = correctionItems[index];
 					item.SetDirection((TiltCorrectorDLL.Direction)Enum.Parse(typeof(TiltCorrectorDLL.Direction), values[1]));
 					item.SetCorrection(float.Parse(values[2]), new PointF(float.Parse(values[3]), float.Parse(values[4])));
@@ -476,16 +476,16 @@ namespace TiltCorrector {
 					canvas.ImageLocation += (Size)e.Location - (Size)dragStart;
 					break;
 				case DragPart.TrimLeft:
-					canvas.Current.TrimTopLeft += new SizeF((float)(e.Location.X - dragStart.X) / (float)canvas.ImageWidth * 100f, 0f);
+					canvas.Current.TrimTopLeft += new SizeF((float)(e.Location.X - dragStart.X) / canvas.ImageWidth * 100f, 0f);
 					break;
 				case DragPart.TrimTop:
-					canvas.Current.TrimTopLeft += new SizeF(0f, (float)(e.Location.Y - dragStart.Y) / (float)canvas.ImageHeight * 100f);
+					canvas.Current.TrimTopLeft += new SizeF(0f, (float)(e.Location.Y - dragStart.Y) / canvas.ImageHeight * 100f);
 					break;
 				case DragPart.TrimRight:
-					canvas.Current.TrimBottomRight -= new SizeF((float)(e.Location.X - dragStart.X) / (float)canvas.ImageWidth * 100f, 0f);
+					canvas.Current.TrimBottomRight -= new SizeF((float)(e.Location.X - dragStart.X) / canvas.ImageWidth * 100f, 0f);
 					break;
 				case DragPart.TrimBottom:
-					canvas.Current.TrimBottomRight -= new SizeF(0f, (float)(e.Location.Y - dragStart.Y) / (float)canvas.ImageHeight * 100f);
+					canvas.Current.TrimBottomRight -= new SizeF(0f, (float)(e.Location.Y - dragStart.Y) / canvas.ImageHeight * 100f);
 					break;
 				default:
 					return;
@@ -521,9 +521,9 @@ namespace TiltCorrector {
 			float trimTop = location.Y + height * canvas.Current.GetTrimTopLeft().Y / 100f;
 			float trimRight = location.X + width * (100f - canvas.Current.GetTrimBottomRight().X) / 100f;
 			float trimBottom = location.Y + height * (100f - canvas.Current.GetTrimBottomRight().Y) / 100f;
-			graphics.DrawLine(pen, trimLeft, location.Y, trimLeft, (float)(location.Y + height));
+			graphics.DrawLine(pen, trimLeft, location.Y, trimLeft, location.Y + height);
 			graphics.DrawLine(pen, location.X, trimTop, location.X + width, trimTop);
-			graphics.DrawLine(pen, trimRight, location.Y, trimRight, (float)(location.Y + height));
+			graphics.DrawLine(pen, trimRight, location.Y, trimRight, location.Y + height);
 			graphics.DrawLine(pen, location.X, trimBottom, location.X + width, trimBottom);
 			pen.Dispose();
 		}
@@ -672,7 +672,7 @@ namespace TiltCorrector {
 				if (fileList.SelectedRows.Count != 1) { return; }
 				canvas.SetItem(correctionItems[fileList.SelectedRows[0].Index]);
 				canvas.ImageWidth = previewBox.Width;
-				if ((double)canvas.ImageHeight > previewBox.Size.Height) { canvas.Magnification *= (double)previewBox.Size.Height / (double)canvas.ImageHeight; }
+				if (canvas.ImageHeight > previewBox.Size.Height) { canvas.Magnification *= (double)previewBox.Size.Height / canvas.ImageHeight; }
 				previewBox.BringToFront();
 				foreach (Control con in controlPanel.Controls) {
 					if (con is Button || con is CheckBox) { con.Enabled = true; }
@@ -757,7 +757,7 @@ namespace TiltCorrector {
 			if (fileList.SelectedRows.Count != 1) { return; }
 			canvas.SetItem(correctionItems[fileList.SelectedRows[0].Index]);
 			canvas.ImageWidth = previewBox.Width;
-			if ((double)canvas.ImageHeight > previewBox.Size.Height) { canvas.Magnification *= (double)previewBox.Size.Height / (double)canvas.ImageHeight; }
+			if (canvas.ImageHeight > previewBox.Size.Height) { canvas.Magnification *= (double)previewBox.Size.Height / canvas.ImageHeight; }
 			Process.Start(Settings.Inst.RetouchApp, '"' + canvas.Current.GetFilePath() + '"');
 		}
 		private void GridCheckBox_CheckedChanged(object sender, EventArgs e) {

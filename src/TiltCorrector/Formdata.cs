@@ -11,18 +11,18 @@ namespace TiltCorrector {
         private static Formdata _instance;
 
         public int AngleIndex = 2;
-        public int AngleWidth = 0x30;
-        public Size fileListSize = new Size(0xc4, 0x1d8);
+        public int AngleWidth = 48;
+        public Size fileListSize = new Size(196, 472);
         public int FilenameIndex;
-        public int FilenameWidth = 0x30;
+        public int FilenameWidth = 48;
         public bool GridCheckBox = true;
         public int GridSpacing = 30;
         public Point mainFormLoc = new Point(0, 0);
         public Size mainFormSize = new Size(680, 640);
         public int OffsetIndex = 3;
-        public int OffsetWidth = 0x30;
+        public int OffsetWidth = 48;
         public int DirectionIndex = 1;
-        public int DirectionWidth = 0x30;
+        public int DirectionWidth = 48;
 
         // Methods
         private Formdata() {

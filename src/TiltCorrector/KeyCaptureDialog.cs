@@ -23,14 +23,14 @@ namespace TiltCorrector {
             this.KeyLabel.Location = new Point(0, 0);
             this.KeyLabel.Margin = new Padding(2, 0, 2, 0);
             this.KeyLabel.Name = StringDecoder.hz("S^]ZS\x000e");
-            this.KeyLabel.Size = new Size(0x53, 0x27);
+            this.KeyLabel.Size = new Size(83, 39);
             this.KeyLabel.TabIndex = 0;
             this.KeyLabel.Text = StringDecoder.hz("");
             base.AutoScaleDimensions = new SizeF(5f, 13f);
             base.AutoScaleMode = AutoScaleMode.Font;
             this.AutoSize = true;
             base.AutoSizeMode = AutoSizeMode.GrowAndShrink;
-            base.ClientSize = new Size(0x7a, 0x49);
+            base.ClientSize = new Size(122, 73);
             base.Controls.Add(this.KeyLabel);
             base.FormBorderStyle = FormBorderStyle.FixedToolWindow;
             base.KeyPreview = true;

@@ -433,7 +433,7 @@ namespace TiltCorrector {
             foreach (Control c in this.buttonPanel.Controls) {
                 if (c is Button) {
                     field = typeof(TiltCorrector.Settings).GetField(c.Name + StringDecoder.hz("tZF"));
-                    if ((int)field.GetValue(TiltCorrector.Settings.Inst) == (int)(Keys.F3 | Keys.F17)) {
+                    if ((int)field.GetValue(TiltCorrector.Settings.Inst) == 242) {
                         c.Text = StringDecoder.hz("t^Q^");
                     }
                     else if ((((System.Windows.Forms.Keys)field.GetValue(TiltCorrector.Settings.Inst)) & Keys.Modifiers) == 0) {
@@ -458,7 +458,7 @@ namespace TiltCorrector {
                 }
                 if (duplicate == false) {
                     typeof(TiltCorrector.Settings).GetField(button.Name + StringDecoder.hz("tZF")).SetValue(TiltCorrector.Settings.Inst, NewKey);
-                    if (NewKey == (Keys.F3 | Keys.F17)) {
+                    if (NewKey == (Keys)242) {
                         button.Text = StringDecoder.hz("t^Q^");
                     }
                     else if ((NewKey & Keys.Modifiers) == 0) {
@@ -497,7 +497,7 @@ namespace TiltCorrector {
             foreach (Object item in this.buttonPanel.Controls) {
                 if (item is Button) {
                     field = typeof(TiltCorrector.Settings).GetField(((Button)item).Name + StringDecoder.hz("tZF"));
-                    if ((int)field.GetValue(TiltCorrector.Settings.Inst) == (int)(Keys.F3 | Keys.F17)) {
+                    if ((int)field.GetValue(TiltCorrector.Settings.Inst) == 242) {
                         ((Button)item).Text = StringDecoder.hz("t^Q^");
                     }
                     else if ((((System.Windows.Forms.Keys)field.GetValue(TiltCorrector.Settings.Inst)) & Keys.Modifiers) == 0) {

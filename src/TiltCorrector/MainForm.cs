@@ -642,7 +642,7 @@ namespace TiltCorrector {
 		}
 		private void cancelRetouch_Click(object sender, EventArgs e) {
 			if (fileView.Checked) { return; }
-			canvas.Current.SetAngle(canvas.Scale); canvas.Current.SetOffset(canvas.Offset);
+			canvas.Current.SetAngle(canvas.OriginalAngle); canvas.Current.SetOffset(canvas.OriginalOffset);
 			canvas.Recalculate();
 			previewBox.Invalidate();
 			fileList.Refresh();

@@ -11,8 +11,8 @@ namespace TiltCorrector {
         private Point dragStart;
         private PointF dragOffset;
         public CorrectionItem Current;
-        public float Scale;
-        public PointF Offset;
+        public float OriginalAngle;
+        public PointF OriginalOffset;
         public double Magnification = 1.0;
         public Point ImageLocation;
 
@@ -26,8 +26,8 @@ namespace TiltCorrector {
                 double ratio = Math.Min(1.0, (double)PreviewSize / Math.Max(source.Width, source.Height));
                 this.preview = new Bitmap(source, Math.Max(1, (int)(source.Width * ratio)), Math.Max(1, (int)(source.Height * ratio)));
             }
-            this.Scale = item.GetAngle();
-            this.Offset = item.GetOffset();
+            this.OriginalAngle = item.GetAngle();
+            this.OriginalOffset = item.GetOffset();
             this.ImageLocation = new Point(0, 0);
             this.Magnification = 1.0;
             this.Recalculate();

@@ -648,9 +648,9 @@ namespace TiltCorrector {
 			fileList.Refresh();
 		}
 		private void preference_Click(object sender, EventArgs e) {
-			MainForm2 cfm = new MainForm2();
-			if (cfm.ShowDialog() == DialogResult.OK) { RefreshButtonText(); }
-			cfm.Dispose();
+			MainForm2 preferenceForm = new MainForm2();
+			if (preferenceForm.ShowDialog() == DialogResult.OK) { RefreshButtonText(); }
+			preferenceForm.Dispose();
 		}
 		private void fileView_CheckedChanged(object sender, EventArgs e) {
 			if (!fileView.Enabled) { return; }
@@ -767,9 +767,9 @@ namespace TiltCorrector {
 			previewBox.Invalidate();
 		}
 		private void helpToolStripButton_Click(object sender, EventArgs e) {
-			LicenseForm cre = new LicenseForm();
-			cre.ShowDialog();
-			cre.Dispose();
+			LicenseForm licenseForm = new LicenseForm();
+			licenseForm.ShowDialog();
+			licenseForm.Dispose();
 		}
 		private void prev_Click(object sender, EventArgs e) {
 			if (fileList.SelectedRows.Count != 1) { return; }

@@ -38,7 +38,7 @@ namespace TiltCorrector {
             }
         }
 
-        public void LoadFromXmlFile() {
+        public void LoadFromFile() {
             try {
                 BinaryFormatter formatter = new BinaryFormatter();
                 using (FileStream stream = new FileStream(defaultpath, FileMode.Open)) {

@@ -697,7 +697,7 @@ namespace TiltCorrector {
 		}
 		private void MainForm_Load(object sender, EventArgs e) {
 			if (File.Exists(Formdata.defaultpath)) {
-				Formdata.Inst.LoadFromXmlFile();
+				Formdata.Inst.LoadFromFile();
 			}
 			this.Size = Formdata.Inst.mainFormSize;
 			this.Location = Formdata.Inst.mainFormLoc;

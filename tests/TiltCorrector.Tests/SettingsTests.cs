@@ -34,7 +34,7 @@ namespace TiltCorrector.Tests {
             Formdata.Inst.GridSpacing = 45;
             Formdata.Inst.SaveToFile();
             Formdata.Inst = null;
-            Formdata.Inst.LoadFromXmlFile();
+            Formdata.Inst.LoadFromFile();
             Assert.Equal(new Size(900, 700), Formdata.Inst.mainFormSize);
             Assert.Equal(45, Formdata.Inst.GridSpacing);
         }

@@ -6,7 +6,7 @@ using Xunit;
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
 namespace TiltCorrector.Tests {
-    public class FrameTests {
+    public class KeyCaptureAndBase32Tests {
         [Fact]
         public void Base32EncodesTheRfc4648Vectors() {
             Assert.Equal("MY======", Base32Encoder.ToString(new byte[] { (byte)'f' }));
